@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class HomePanelView : MonoBehaviour {
+    public static bool isReliveClicked;
+}
