@@ -125,6 +125,7 @@ public static class Scenes
         manager.mainMenuGui = Child(gui, "MainMenuGui", false);
         manager.scoreHandler = game.AddComponent<ScoreHandler>();
         manager.scoreHandler.scoreText = Child(gui, "Score").AddComponent<Text>();
+        manager.scoreHandler.scoreText.text = "0";
         PileContainer pile = game.AddComponent<PileContainer>();
         pile.yOffset = 0.5f;
         ColorsHandler colors = game.AddComponent<ColorsHandler>();
