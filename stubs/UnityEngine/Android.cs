@@ -32,40 +32,32 @@ namespace UnityEngine
         public static List<string> Calls = new List<string>();
         public static bool PaymentSucceeds;
 
+        // The shell's answer to a call: the method it calls on "Service" and the value it sends.
+        static Dictionary<string, string[]> answers = new Dictionary<string, string[]>
+        {
+            { "check_Budan_Now", new[] { "GetBudanCallback", "0" } },
+            { "show_Inter_Video_Ad", new[] { "GetVideoCallback", "true" } },
+            { "show_Cm_Dialog", new[] { "GetCmCallback", "true" } },
+            { "get_Show_Video_Button", new[] { "GetValueOfVideoCallback", "1" } },
+            { "get_Show_Cm_Button", new[] { "GetValueOfCommentCallback", "1" } },
+            { "get_NoTest_BL", new[] { "GetPercentCallback", "30" } },
+            { "get_Show_Ad_Level", new[] { "GetShowAdsLevel", "3" } },
+            { "get_Show_Hutui_Button", new[] { "GetValueOfHutuiCallback", "1" } },
+        };
+
         public override void Call(string methodName, params object[] args)
         {
             string call = methodName + "(" + string.Join(", ", args) + ")";
             Console.WriteLine("[android] " + call);
             Calls.Add(call);
-            switch (methodName)
+            string[] answer;
+            if (methodName == "SDKPay")
             {
-                case "SDKPay":
-                    Answer("GetPayCallback", PaymentSucceeds ? "true" : "false");
-                    break;
-                case "check_Budan_Now":
-                    Answer("GetBudanCallback", "0");
-                    break;
-                case "show_Inter_Video_Ad":
-                    Answer("GetVideoCallback", "true");
-                    break;
-                case "show_Cm_Dialog":
-                    Answer("GetCmCallback", "true");
-                    break;
-                case "get_Show_Video_Button":
-                    Answer("GetValueOfVideoCallback", "1");
-                    break;
-                case "get_Show_Cm_Button":
-                    Answer("GetValueOfCommentCallback", "1");
-                    break;
-                case "get_NoTest_BL":
-                    Answer("GetPercentCallback", "30");
-                    break;
-                case "get_Show_Ad_Level":
-                    Answer("GetShowAdsLevel", "3");
-                    break;
-                case "get_Show_Hutui_Button":
-                    Answer("GetValueOfHutuiCallback", "1");
-                    break;
+                Answer("GetPayCallback", PaymentSucceeds ? "true" : "false");
+            }
+            else if (answers.TryGetValue(methodName, out answer))
+            {
+                Answer(answer[0], answer[1]);
             }
         }
 
