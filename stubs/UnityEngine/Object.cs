@@ -102,20 +102,22 @@ namespace UnityEngine
             routines.Clear();
         }
 
-        internal void Call(string method, params object[] args)
+        // Says whether this behaviour has the method, called or refused.
+        internal bool Call(string method, params object[] args)
         {
             MethodInfo m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (m == null)
             {
-                return;
+                return false;
             }
             if (m.GetParameters().Length != args.Length)
             {
                 Debug.Log("Failed to call function " + method + " of class " + GetType().Name + ": it takes "
                     + m.GetParameters().Length + " parameter(s), " + args.Length + " given");
-                return;
+                return true;
             }
             m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
+            return true;
         }
 
         internal override Component Copy()
@@ -212,10 +214,9 @@ namespace UnityEngine
             bool received = false;
             foreach (Component c in components.ToArray())
             {
-                if (c is MonoBehaviour && c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)
+                if (c is MonoBehaviour && ((MonoBehaviour)c).Call(methodName, args))
                 {
                     received = true;
-                    ((MonoBehaviour)c).Call(methodName, args);
                 }
             }
             if (!received)
