@@ -18,6 +18,15 @@ public class CoinController : MonoBehaviour
         StartCoroutine(Rotate());
     }
 
+    void OnEnable()
+    {
+        if (stop)
+        {
+            stop = false;
+            Start();
+        }
+    }
+
     public void GoUp()
     {
         stop = true;

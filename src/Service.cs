@@ -77,6 +77,7 @@ public class Service : MonoBehaviour {
 	{
 		bool flag = bool.Parse(str);
 		if (flag == true) {
+            _Coin = PlayerPrefs.GetInt("Coin", 0);
             if (order_num == 1)
             {
                 _Coin = PlayerPrefs.GetInt("Coin", 0) + 500;
@@ -342,6 +343,7 @@ public class Service : MonoBehaviour {
     public void GetEx_ID(string str)
     {
         int flag = int.Parse(str);
+        _Coin = PlayerPrefs.GetInt("Coin", 0);
         if (flag == 1)
         {
             _Coin = PlayerPrefs.GetInt("Coin", 0) + 500;

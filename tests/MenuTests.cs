@@ -111,19 +111,23 @@ public class MenuTests : Play
     [Fact]
     public void PaidOrdersAndUnfinishedOrdersGrantTheirCoins()
     {
+        PlayerPrefs.SetInt("Coin", 300);
         Load("MainMenu");
+        Service().GetBudanCallback("6");
+        Assert.Equal(300, Coins());
+        Assert.Equal("300", Menu().CoinShowText.text);
         AndroidActivity.PaymentSucceeds = true;
-        int[] coins = { 0, 0, 1000, 6000, 16000, 36000 };
+        int[] coins = { 0, 0, 1300, 6300, 16300, 36300 };
         for (int order = 2; order <= 5; order++)
         {
             Service().CallPay(order, order);
             Assert.Equal(coins[order], Coins());
         }
         Service().GetBudanCallback("0");
-        Assert.Equal(36000, Coins());
+        Assert.Equal(36300, Coins());
         Service().GetBudanCallback("3");
-        Assert.Equal(41000, Coins());
-        Assert.Equal("41000", Menu().CoinShowText.text);
+        Assert.Equal(41300, Coins());
+        Assert.Equal("41300", Menu().CoinShowText.text);
     }
 
     [Fact]
@@ -139,13 +143,16 @@ public class MenuTests : Play
     [Fact]
     public void RedeemCodeIsRefusedByTheServerAndACodeAddsItsCoins()
     {
+        PlayerPrefs.SetInt("Coin", 300);
         Load("MainMenu");
         Click("CdkeyBtn");
         Assert.Contains("show_Ex_Dialog()", AndroidActivity.Calls);
-        Assert.Equal(0, Coins());
+        Assert.Equal(300, Coins());
+        Service().GetEx_ID("0");
+        Assert.Equal(300, Coins());
         Service().GetEx_ID("3");
-        Assert.Equal(1500, Coins());
-        Assert.Equal("1500", Menu().CoinShowText.text);
+        Assert.Equal(1800, Coins());
+        Assert.Equal("1800", Menu().CoinShowText.text);
     }
 
     [Fact]
